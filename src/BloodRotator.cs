@@ -16,8 +16,7 @@ public class BloodRotator : MonoBehaviour {
 		// Holds at most 256 particles; with more, only the first 256 are read and written back.
 		ParticleSystem.Particle[] particles = new ParticleSystem.Particle[256];
 		int count = PS.GetParticles (particles);
-		// OldCount stays 0 here, so the loop starts at count and changes no particle.
-		for (int i = count - OldCount; i < count; i++)
+		for (int i = 0; i < count; i++)
 			particles[i].axisOfRotation = Vector3.forward;
 		PS.SetParticles (particles, count);
 	}

@@ -10,6 +10,7 @@ public class GameplayMenuControl : MainMenuControl {
 	private GameplayHudController HUD;
 
     private void Start() {
+		AS = GetComponent<AudioSource>();
 		HUD = GuiGo.GetComponent<GameplayHudController>();
 		player = FindObjectOfType<PlayerScript>();
 		MS = FindObjectOfType<LvlMainScript>();

@@ -49,9 +49,7 @@ public class Ghost : MonoBehaviour
 			gameObject.SetActive(false);	// It makes invisible object
 			break;
 		case 2:			// It need only for Nightmare level, set heads for it and continue work
-			// The upper bound is exclusive and Count-1 is passed, so the last material in Heads is
-			// never picked; with one head this gives 0.
-			int rnd = Random.Range (0, Heads.Count()-1);
+			int rnd = Random.Range (0, Heads.Count());
 			GetComponent<ParticleSystem> ().GetComponent<Renderer> ().sharedMaterial = Heads [rnd];
 			StartCoroutine(Check());
 			break;

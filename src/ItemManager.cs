@@ -49,14 +49,13 @@ public class ItemManager : MonoBehaviour {
     public void GenerateAll()
     {
         Player = FindObjectOfType<PlayerScript>();
-        // HealCount is checked but not KeyCount: keys always use a fixed count of 5.
         if (KeyCount <= 0 || HealCount <= 0 || Keys.Count <= 0 || Heals.Count <= 0)
         {
             Debug.LogError("Какой то массив с префабами ключей/хилок пуст, или указано число ключей <= 0");
         }
         else
         {
-            GenerateItems(KPoints, Keys, 5, KeyRange, typeof(KeyScript));
+            GenerateItems(KPoints, Keys, KeyCount, KeyRange, typeof(KeyScript));
             // Counts one per call, not per key spawned.
             SpawnedKeys++;
             GenerateItems(HPoints, Heals, HealCount, HealRange, typeof(HealScript));

@@ -50,6 +50,7 @@ public class PlayerMovementController : MonoBehaviour
         Player = GetComponent<PlayerScript>();
         _myTransform = transform;
         _controller = GetComponent<CharacterController>();
+        Speed = StartSpeed;
     }
 
     private void Update()
@@ -143,10 +144,10 @@ public class PlayerMovementController : MonoBehaviour
             var camAngle = PlayerCam.localRotation.eulerAngles.x - td.y * (Screen.dpi < .1f ? 216f : Screen.dpi) * .0025f * Mathf.Clamp(Sensitivity, 0f, 1f) * YSensitivity;
             var playerAngle = _myTransform.localRotation.eulerAngles.y + td.x * (Screen.dpi < .1f ? 216f : Screen.dpi) * .0025f * Mathf.Clamp(Sensitivity, 0f, 1f);
 
-            // Euler x is in 0..360, so pitch above ViewAngle snaps to 60 and pitch below 360 -
-            // ViewAngle snaps to 300; these match only when ViewAngle is 60.
-            if (camAngle > ViewAngle && camAngle < 180) camAngle = 60;
-            if (camAngle >= 180 && camAngle < 360 - ViewAngle) camAngle = 300;
+            // Euler x is in 0..360, so pitch above ViewAngle snaps to ViewAngle and pitch below
+            // 360 - ViewAngle snaps to 360 - ViewAngle.
+            if (camAngle > ViewAngle && camAngle < 180) camAngle = ViewAngle;
+            if (camAngle >= 180 && camAngle < 360 - ViewAngle) camAngle = 360 - ViewAngle;
 
             PlayerCam.localRotation = Quaternion.Euler(camAngle, 0, 0);
             _myTransform.localRotation = Quaternion.Euler(0, playerAngle, 0);
@@ -206,7 +207,6 @@ public class PlayerMovementController : MonoBehaviour
                 direction = _myTransform.TransformDirection(new Vector3(d.x, 0, d.y));
             }
 
-            // Speed is only set by Run, so it stays 0 until Run is called.
             direction *= Speed;
         }
 
@@ -262,14 +262,13 @@ public class PlayerMovementController : MonoBehaviour
                     AudioClip AC;
                     if (left)
                     {
-                        // Random.Range with ints excludes the max, so together with the - 1 the
-                        // last clip is never picked; an array needs at least one clip.
-                        var step = UnityEngine.Random.Range(0, Player.LeftStep.Length - 1);
+                        // Random.Range with ints excludes the max; an array needs at least one clip.
+                        var step = UnityEngine.Random.Range(0, Player.LeftStep.Length);
                         AC = Player.LeftStep[step];
                     }
                     else
                     {
-                        var step = UnityEngine.Random.Range(0, Player.RightStep.Length - 1);
+                        var step = UnityEngine.Random.Range(0, Player.RightStep.Length);
                         AC = Player.RightStep[step];
                     }
 

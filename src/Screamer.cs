@@ -87,7 +87,7 @@ public class Screamer : MonoBehaviour {
                 if(HeadRndr != null && BodyRndr != null) {
                     ExtraPhrases = true;
                     SecondAS = HeadRndr.GetComponent<AudioSource>();
-                    if(Random.Range(0.0f, 1.0f) < 70 && HeadRndr.GetComponent<Ghost>()) {
+                    if(Random.Range(0.0f, 1.0f) < 0.7f && HeadRndr.GetComponent<Ghost>()) {
                         HeadRndr.GetComponent<Ghost>().enabled = false;
                         BodyRndr.Stop();
                         HeadRndr.Stop();
@@ -152,10 +152,13 @@ public class Screamer : MonoBehaviour {
             foreach (var p in RaycastPoints) {
                 Vector3 position = p.position;
                 Plane[] planes = GeometryUtility.CalculateFrustumPlanes(_camera);
+                bool outside = false;
                 foreach (var plane in planes) {
                     if(!plane.GetSide(position))
-                        continue;
+                        outside = true;
                 }
+                if(outside)
+                    continue;
 
                 Vector3 target = Player.CachedTransform.position;
                 Vector3 hitDirection = (target - position).normalized;
