@@ -431,6 +431,7 @@ namespace UnityEngine
             var c = (Component)Activator.CreateInstance(type, true);
             c.gameObject = go;
             go.components.Add(c);
+            if (building != null && !building.Contains(go)) building.Add(go);
             if (type.Assembly != typeof(Engine).Assembly)
                 foreach (var f in Serialized(type))
                     if (f.GetValue(c) == null && (f.FieldType == typeof(string) || f.FieldType.IsArray || typeof(IList).IsAssignableFrom(f.FieldType)))

@@ -251,7 +251,8 @@ namespace UnityEngine
             {
                 using (var response = form == null ? await client.GetAsync(url) : await client.PostAsync(url, new FormUrlEncodedContent(form.fields)))
                 {
-                    var body = await response.Content.ReadAsStringAsync();
+                    // Decoded as UTF-8 the way the engine's WWW.text is: a leading byte order mark stays in the text.
+                    var body = System.Text.Encoding.UTF8.GetString(await response.Content.ReadAsByteArrayAsync());
                     return response.IsSuccessStatusCode ? new KeyValuePair<string, string>(body, null)
                         : new KeyValuePair<string, string>(body, (int)response.StatusCode + " " + response.ReasonPhrase);
                 }
