@@ -95,13 +95,6 @@ public class EventDelegate
         foreach (var d in list.ToArray())
             if (d != null) d.Execute();
     }
-
-    public static EventDelegate Add(List<EventDelegate> list, Callback callback)
-    {
-        var d = new EventDelegate(callback);
-        list.Add(d);
-        return d;
-    }
 }
 
 public abstract class UITweener : MonoBehaviour

@@ -220,7 +220,7 @@ namespace UnityEngine
 
         public int GetParticles(Particle[] buffer)
         {
-            var count = Mathf.Min(buffer.Length, particles.Length);
+            var count = System.Math.Min(buffer.Length, particles.Length);
             System.Array.Copy(particles, buffer, count);
             return count;
         }

@@ -34,7 +34,7 @@ namespace UnityEngine
 
     public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
 
-    public enum KeyCode { None, Escape = 27, Space = 32 }
+    public enum KeyCode { None, Escape = 27 }
 
     public struct Touch
     {
@@ -49,7 +49,6 @@ namespace UnityEngine
         static readonly HashSet<KeyCode> keysDown = new HashSet<KeyCode>();
 
         public static Touch[] touches { get { return _touches; } }
-        public static int touchCount { get { return _touches.Length; } }
         public static bool GetKeyDown(KeyCode key) { return keysDown.Contains(key); }
 
         // Host-facing: the fingers on the screen from the next frame on, and a key down for one frame.
@@ -72,7 +71,7 @@ namespace UnityEngine
         public static float dpi = 216;
     }
 
-    public enum RuntimePlatform { OSXEditor, OSXPlayer, WindowsPlayer, WindowsEditor, IPhonePlayer, Android, LinuxPlayer, LinuxEditor }
+    public enum RuntimePlatform { OSXEditor, WindowsPlayer, WindowsEditor, IPhonePlayer, Android, LinuxPlayer }
 
     public enum SystemLanguage { English, Russian, Unknown }
 
