@@ -8,7 +8,6 @@ public class UIWidget : MonoBehaviour
     public Color color = Color.white;
     public int depth;
     public int width;
-    public int height;
 
     public float alpha
     {
@@ -140,29 +139,14 @@ public class TweenAlpha : UITweener
     public float from;
     public float to = 1f;
 
-    float current = 1f;
-
-    // The alpha of the UIWidget on this object, or else of its UIPanel.
-    public float value
+    // Sets the alpha of the UIWidget on this object, or else of its UIPanel.
+    protected override void Apply(float factor)
     {
-        get
-        {
-            var w = GetComponent<UIWidget>();
-            if (w != null) return w.alpha;
-            var p = GetComponent<UIPanel>();
-            return p != null ? p.alpha : current;
-        }
-        set
-        {
-            current = value;
-            var w = GetComponent<UIWidget>();
-            if (w != null) { w.alpha = value; return; }
-            var p = GetComponent<UIPanel>();
-            if (p != null) p.alpha = value;
-        }
+        var alpha = Mathf.Lerp(from, to, factor);
+        var w = GetComponent<UIWidget>();
+        if (w != null) w.alpha = alpha;
+        else if (GetComponent<UIPanel>() != null) GetComponent<UIPanel>().alpha = alpha;
     }
-
-    protected override void Apply(float factor) { value = Mathf.Lerp(from, to, factor); }
 }
 
 public class TweenColor : UITweener
@@ -210,8 +194,6 @@ public static class NGUITools
     public static GameObject AddChild(GameObject parent, GameObject prefab)
     {
         var go = (GameObject)Object.Instantiate(prefab, parent.transform);
-        go.name = prefab.name;
-        go.layer = parent.layer;
         go.transform.localPosition = new Vector3(0f, 0f, 0f);
         return go;
     }

@@ -6,10 +6,10 @@ using System.Collections.Generic;
 namespace UnityEngine.Purchasing
 {
     public enum AndroidStore { GooglePlay }
-    public enum ProductType { Consumable, NonConsumable, Subscription }
-    public enum InitializationFailureReason { PurchasingUnavailable, NoProductsAvailable, AppNotKnown }
-    public enum PurchaseProcessingResult { Complete, Pending }
-    public enum PurchaseFailureReason { PurchasingUnavailable, ProductUnavailable, UserCancelled, PaymentDeclined, Unknown }
+    public enum ProductType { Consumable }
+    public enum InitializationFailureReason { PurchasingUnavailable }
+    public enum PurchaseProcessingResult { Complete }
+    public enum PurchaseFailureReason { PaymentDeclined }
 
     public interface IStoreListener
     {
@@ -31,25 +31,21 @@ namespace UnityEngine.Purchasing
 
     public class StandardPurchasingModule : IPurchasingModule
     {
-        public readonly AndroidStore store;
-
-        StandardPurchasingModule(AndroidStore store) { this.store = store; }
-
-        public static StandardPurchasingModule Instance(AndroidStore store) { return new StandardPurchasingModule(store); }
+        public static StandardPurchasingModule Instance(AndroidStore store) { return new StandardPurchasingModule(); }
     }
 
     public class ConfigurationBuilder
     {
         internal readonly List<ProductDefinition> products = new List<ProductDefinition>();
 
-        public static ConfigurationBuilder Instance(IPurchasingModule first, params IPurchasingModule[] rest)
+        public static ConfigurationBuilder Instance(IPurchasingModule module)
         {
             return new ConfigurationBuilder();
         }
 
         public ConfigurationBuilder AddProduct(string id, ProductType type)
         {
-            products.Add(new ProductDefinition(id, id, type));
+            products.Add(new ProductDefinition(id));
             return this;
         }
     }
@@ -58,14 +54,8 @@ namespace UnityEngine.Purchasing
     {
         public readonly string id;
         public readonly string storeSpecificId;
-        public readonly ProductType type;
 
-        public ProductDefinition(string id, string storeSpecificId, ProductType type)
-        {
-            this.id = id;
-            this.storeSpecificId = storeSpecificId;
-            this.type = type;
-        }
+        public ProductDefinition(string id) { this.id = storeSpecificId = id; }
     }
 
     public class Product

@@ -19,7 +19,6 @@ public static class SoundManager
         host = new GameObject("SoundManager");
         Object.DontDestroyOnLoad(host);
         music = host.AddComponent<AudioSource>();
-        music.loop = true;
         sfx = host.AddComponent<AudioSource>();
     }
 

@@ -21,6 +21,8 @@ public abstract class GameTest : IDisposable
         Engine.Reset();
         UnityEngine.Random.InitState(7);
         typeof(MainMenuControl).GetField("loaded_once", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
+        // The store keeps its first listener in a static: a fresh one per test, as one app run has.
+        typeof(Purchaser).GetField("m_StoreController", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
         SaveManager.CollectedItems.Clear();
         SaveManager.TutorialCompleted = true;
         SoundManager.Mute(false);

@@ -83,10 +83,10 @@ public class PlayTests : GameTest
         for (var i = 0; i < 180; i++)
         {
             Engine.Frame();
-            peak = Mathf.Max(peak, flash.value);
+            peak = Mathf.Max(peak, flash.GetComponent<UIWidget>().alpha);
         }
         Assert.Equal(1, peak, 2);
-        Assert.Equal(0, flash.value, 2);
+        Assert.Equal(0, flash.GetComponent<UIWidget>().alpha, 2);
         Assert.False(flash.enabled);
     }
 
@@ -448,8 +448,6 @@ public class PlayTests : GameTest
     [Fact]
     public void Lose_OffersTheFoundItem_PurchaseDeclinedThenApproved()
     {
-        // The store keeps its first listener in a static; a fresh one per test, as one app run has.
-        typeof(Purchaser).GetField("m_StoreController", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
         Debug.isDebugBuild = false;
         Level();
         Take<CollectItemScript>();

@@ -36,10 +36,6 @@ namespace UnityEngine
 
         public override string ToString() { return name; }
 
-        public static Object Instantiate(Object original) { return Engine.Clone(original, null, null, null); }
-
-        public static T Instantiate<T>(T original) where T : Object { return (T)Engine.Clone(original, null, null, null); }
-
         public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
         {
             return Engine.Clone(original, position, rotation, null);
@@ -50,7 +46,6 @@ namespace UnityEngine
         public static void Destroy(Object obj)
         {
             if (obj is GameObject go) Engine.DestroyTree(go);
-            else if (obj is Component c && c) Engine.DestroyComponent(c);
         }
 
         public static void DontDestroyOnLoad(Object obj)
@@ -162,10 +157,7 @@ namespace UnityEngine
         public Transform transform { get { return gameObject.transform; } }
         public string tag { get { return gameObject.tag; } set { gameObject.tag = value; } }
         public T GetComponent<T>() { return gameObject.GetComponent<T>(); }
-        public Component GetComponent(Type type) { return gameObject.GetComponent(type); }
-        public Component GetComponent(string type) { return gameObject.GetComponent(type); }
         public T[] GetComponents<T>() { return gameObject.GetComponents<T>(); }
-        public T GetComponentInChildren<T>() { return gameObject.GetComponentInChildren<T>(); }
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) { return gameObject.GetComponentsInChildren<T>(includeInactive); }
     }
 
@@ -228,8 +220,7 @@ namespace UnityEngine
             set { _localRotation = _parent is null ? value : Quaternion.Inverse(_parent.rotation) * value; }
         }
 
-        public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
-        public Vector3 forward { get { return rotation * Vector3.forward; } }
+        public Vector3 eulerAngles { get { return rotation.eulerAngles; } }
         public Transform root { get { return _parent is null ? this : _parent.root; } }
         public Transform parent { get { return _parent; } set { SetParent(value, true); } }
 

@@ -45,8 +45,6 @@ namespace UnityEngine
     public struct RaycastHit
     {
         public Collider collider;
-        public Vector3 point;
-        public float distance;
         public Transform transform { get { return collider == null ? null : collider.transform; } }
     }
 
@@ -125,7 +123,7 @@ namespace UnityEngine
                 var t = b.Enter(ray);
                 if (t < 0 || t > maxDistance || t >= best) continue;
                 best = t;
-                hit = new RaycastHit { collider = c, distance = t, point = ray.GetPoint(t) };
+                hit = new RaycastHit { collider = c };
             }
             return hit.collider != null;
         }
@@ -211,7 +209,6 @@ namespace UnityEngine
 
         public struct Particle
         {
-            public Vector3 position;
             public Vector3 axisOfRotation;
         }
 
