@@ -6,12 +6,13 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 
 // The start: the console plays the engine's part. It builds the scenes, runs the frames, reads one
-// command a line (click NAME, tap X Y, drag X1 Y1 X2 Y2 SECONDS, esc, wait SECONDS, quit) and
-// prints what the screen shows after each.
+// command a line (click NAME, tap X Y, drag X1 Y1 X2 Y2 SECONDS, slide NAME VALUE, esc, wait SECONDS,
+// quit) and prints what the screen shows after each; the game's log goes to standard error.
 public static class Program
 {
     public static void Main()
     {
+        Debug.Output = Console.Error;
         UnityEngine.Random.InitState(1);
         Scenes.Register();
         Engine.Load("Comics");
@@ -43,6 +44,12 @@ public static class Program
                     Input.SetTouches();
                     Engine.Run(0.5f);
                     break;
+                case "slide":
+                    var slider = UnityEngine.Object.FindObjectsOfType<UISlider>().FirstOrDefault(s => s.name == words[1]);
+                    if (slider == null) Console.WriteLine("no slider " + words[1]);
+                    else slider.value = Mathf.Clamp01(Number(words[2]));
+                    Engine.Run(1);
+                    break;
                 case "esc":
                     Input.PressKey(KeyCode.Escape);
                     Engine.Run(1);
@@ -54,7 +61,7 @@ public static class Program
                     Application.Quit();
                     break;
                 default:
-                    Console.WriteLine("commands: click NAME, tap X Y, drag X1 Y1 X2 Y2 SECONDS, esc, wait SECONDS, quit");
+                    Console.WriteLine("commands: click NAME, tap X Y, drag X1 Y1 X2 Y2 SECONDS, slide NAME VALUE, esc, wait SECONDS, quit");
                     break;
             }
             Print();
@@ -90,6 +97,8 @@ public static class Program
         Console.WriteLine("== " + SceneManager.GetActiveScene().name + (Engine.HasQuit ? " (quit)" : ""));
         foreach (var label in UnityEngine.Object.FindObjectsOfType<UILabel>().Where(l => !string.IsNullOrEmpty(l.text)))
             Console.WriteLine("   " + label.name + ": " + label.text);
+        foreach (var slider in UnityEngine.Object.FindObjectsOfType<UISlider>())
+            Console.WriteLine(string.Format(CultureInfo.InvariantCulture, "   {0}: {1:0.00}", slider.name, slider.value));
         Console.WriteLine("   buttons: " + string.Join(", ", Buttons().Select(b =>
         {
             var sprite = b.Value.GetComponent<UISprite>();

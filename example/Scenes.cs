@@ -13,7 +13,8 @@ public static class Scenes
         Engine.AddScene("Comics", Comics);
         Engine.AddScene("MainMenu", MainMenu);
         Engine.AddScene("LoadScene", LoadScene);
-        Engine.AddScene("Antehall Scene", Level);
+        // Build index 5: the game counts scenes above 4 as levels.
+        Engine.AddScene("Antehall Scene", Level, 5);
     }
 
     public static GameObject Go(string name, GameObject parent = null, float x = 0, float y = 0, float z = 0)
@@ -399,7 +400,8 @@ public static class Scenes
         trigger.size = new Vector3(3, 2, 0.5f);
         var screamer = trap.AddComponent<Screamer>();
         screamer.Type = Screamer.EScreamerType.SoundOnly;
-        screamer.Target = trap;
+        // Ahead at eye height, so that it is in view of a player walking into the trap.
+        screamer.Target = Go("TrapTarget", trap, 0, 0.6f, 4);
         screamer.Chance = 100;
         screamer.CustomAudio = Clip();
     }

@@ -285,7 +285,12 @@ namespace UnityEngine
             public float due;
         }
 
-        public static void AddScene(string name, Action build) { scenes.Add(new KeyValuePair<string, Action>(name, build)); }
+        // A build index past the scenes so far leaves unnamed empty scenes in the gap.
+        public static void AddScene(string name, Action build, int index = -1)
+        {
+            while (scenes.Count < index) scenes.Add(new KeyValuePair<string, Action>(null, () => { }));
+            scenes.Add(new KeyValuePair<string, Action>(name, build));
+        }
 
         public static void Reset()
         {

@@ -206,6 +206,7 @@ namespace UnityEngine
 
         public void PlayDelayed(float delay)
         {
+            if (clip != null) Debug.Log(string.Format(CultureInfo.InvariantCulture, "Sound: {0} at volume {1:0.00}", clip.name, mute ? 0 : volume));
             playing = true;
             startTime = Time.time + delay;
         }
