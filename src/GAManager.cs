@@ -16,13 +16,16 @@ public class GAManager : MonoBehaviour
     #region(инициализация)
     private float time;
     public static GAManager instance;
+    // Set by the first Awake of a run: the listener and Launch once per run, not once per scene.
+    private static bool launched;
 
     private void Awake()
     {
         if (instance == null)
             instance = this;
-        // The handler is added on every Awake, so each GAManager that wakes adds another listener
-        // and scene loads are reported once per listener.
+        if (launched)
+            return;
+        launched = true;
         SceneManager.sceneLoaded += (x, y) =>
         {
             // Only scenes with build index above 4 count as levels; lower indices get no

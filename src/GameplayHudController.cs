@@ -39,6 +39,10 @@ public class GameplayHudController : MonoBehaviour {
         KeyCountLabel.ProcessText();
     }
 
+    private void OnEnable() {
+        StartCoroutine(LowHPFlash());
+    }
+
     private void Update() {
         // Eases the bar 10% of the remaining gap toward Hp/100 each frame; Hp is clamped to 0..1
         // so overheal or negative health keeps the bar in range.

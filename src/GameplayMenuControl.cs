@@ -16,9 +16,8 @@ public class GameplayMenuControl : MainMenuControl {
 		MS = FindObjectOfType<LvlMainScript>();
 
 		State = MainMenuState.GUI;
-		// Health drain and low-health flash start together with the level.
+		// Health drain starts together with the level; the HUD runs the low-health flash while it shows.
 		player.StartCoroutine (player.ConsumeHp());
-		HUD.StartCoroutine (HUD.LowHPFlash());
 		// Tutorial narration starts a second after load, only while the tutorial is unfinished.
 		if (FindObjectOfType<TutorialController>().State != TutorialState.Finished) 
 			Invoke ("PlayAudio",1f);
@@ -32,6 +31,7 @@ public class GameplayMenuControl : MainMenuControl {
 	}
 
 	private void PlayAudio() {
+		SoundManager.MuteSFX(false);
 		SoundManager.PlaySFX(FindObjectOfType<TutorialController>().AS, FindObjectOfType<TutorialController>().AS.clip, false, 0f, SoundManager.GetVolumeSFX());
 	}
 

@@ -23,7 +23,6 @@ public class PauseButtonScript : GUIButtonScript
         {
             SoundManager.MuteSFX(false);
             _fpsControl.enabled = true;
-            HUD.StartCoroutine(HUD.LowHPFlash());
             MS.Paused = false;
         }
         else

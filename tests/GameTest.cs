@@ -21,6 +21,8 @@ public abstract class GameTest : IDisposable
         Engine.Reset();
         UnityEngine.Random.InitState(7);
         typeof(MainMenuControl).GetField("loaded_once", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
+        typeof(GAManager).GetField("launched", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
+        Debug.Output = null;
         // The store keeps its first listener in a static: a fresh one per test, as one app run has.
         typeof(Purchaser).GetField("m_StoreController", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
         SaveManager.CollectedItems.Clear();
@@ -35,6 +37,16 @@ public abstract class GameTest : IDisposable
     {
         Engine.Load(scene);
         Engine.Frame();
+    }
+
+    // Runs the frames with the log kept and counts the heartbeats the HUD played.
+    protected static int Heartbeats(float seconds)
+    {
+        var log = new StringWriter();
+        Debug.Output = log;
+        Engine.Run(seconds);
+        Debug.Output = null;
+        return log.ToString().Split('\n').Count(l => l.StartsWith("Sound: HeartBeating"));
     }
 
     protected static T Find<T>() where T : UnityEngine.Object { return UnityEngine.Object.FindObjectOfType<T>(); }

@@ -164,6 +164,7 @@ public class LevelTests : GameTest
         Engine.Run(1.1f);
         Assert.Same(clips[13], tutorial.AS.clip);
         Assert.True(tutorial.AS.isPlaying);
+        Assert.Equal(SoundManager.GetVolumeSFX(), tutorial.AS.volume);
         Click("Next");
         Assert.True(tutorial.StartScreen1.activeSelf);
         Assert.False(tutorial.StartScreen.activeSelf);
@@ -179,6 +180,9 @@ public class LevelTests : GameTest
         Assert.True(move.enabled);
         Engine.Run(40);
         Assert.StartsWith("GGEng", Find<PlayerScript>().AS2.clip.name);
+        // One low-HP flash: a heartbeat about every 1.9 s at 20 Hp, not two.
+        Find<PlayerScript>().Hp = 20;
+        Assert.InRange(Heartbeats(10), 4, 6);
     }
 
     [Fact]
@@ -415,11 +419,13 @@ public class LevelTests : GameTest
         Assert.False(ms.Paused);
         Assert.True(move.enabled && menu.GuiGo.activeSelf);
         Assert.True(menu.AS.volume > 0);
+        Assert.NotEqual(0, Heartbeats(3));
 
         Escape();
         Assert.True(ms.Paused && menu.MainScreenGo.activeSelf && !menu.GuiGo.activeSelf);
         Escape();
         Assert.True(!ms.Paused && menu.GuiGo.activeSelf);
+        Assert.NotEqual(0, Heartbeats(3));
         Escape();
         Click("Settings");
         Assert.True(menu.SettingsGo.activeSelf);

@@ -304,24 +304,26 @@ public class MenuTests : GameTest
     }
 
     [Fact]
-    public void AnalyticsReportsLaunchLevelsSessionTimeAndQuit()
+    public void AnalyticsReportsOneLaunchEachLevelLoadSessionTimeAndQuit()
     {
         Analytics.Events.Clear();
+        Load("Comics");
         Load("MainMenu");
+        Assert.Same(Find<GAManager>(), GAManager.instance);
         Application.Quit();
         Assert.Equal(new[] { "Launch", "Exit" }, Analytics.Events.Select(e => e.Key));
 
-        Engine.AddScene("Spare", () => { });
-        Engine.AddScene("Forest", () => Scenes.Add<GAManager>("Analytics"));
-        Load("Forest");
+        Load("Antehall Scene");
+        Load("Antehall Scene");
         Engine.Run(2);
         Find<GAManager>().SendLevelTime();
         Application.Quit();
         Func<string, IDictionary<string, object>> data = name => Analytics.Events.Last(e => e.Key == name).Value;
-        Assert.Equal("Forest", data("SceneLoaded")["Scene"]);
-        Assert.InRange((float)data("SessionTime")["Forest"], 2f, 2.1f);
-        Assert.Equal(("Forest", "Forest"), (data("Exit")["scene"], data("Leave")["scene"]));
-        Assert.Equal(2, Analytics.Events.Count(e => e.Key == "Launch"));
+        Assert.Equal(2, Analytics.Events.Count(e => e.Key == "SceneLoaded"));
+        Assert.Equal("Antehall Scene", data("SceneLoaded")["Scene"]);
+        Assert.InRange((float)data("SessionTime")["Antehall Scene"], 2f, 2.1f);
+        Assert.Equal(("Antehall Scene", "Antehall Scene"), (data("Exit")["scene"], data("Leave")["scene"]));
+        Assert.Single(Analytics.Events, e => e.Key == "Launch");
     }
 
     static HttpListener Serve(out string url)
