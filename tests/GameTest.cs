@@ -22,7 +22,6 @@ public abstract class GameTest : IDisposable
         UnityEngine.Random.InitState(7);
         typeof(MainMenuControl).GetField("loaded_once", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
         typeof(GAManager).GetField("launched", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
-        Debug.Output = null;
         // The store keeps its first listener in a static: a fresh one per test, as one app run has.
         typeof(Purchaser).GetField("m_StoreController", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
         SaveManager.CollectedItems.Clear();
@@ -45,7 +44,6 @@ public abstract class GameTest : IDisposable
         var log = new StringWriter();
         Debug.Output = log;
         Engine.Run(seconds);
-        Debug.Output = null;
         return log.ToString().Split('\n').Count(l => l.StartsWith("Sound: HeartBeating"));
     }
 
