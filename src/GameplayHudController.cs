@@ -78,7 +78,8 @@ public class GameplayHudController : MonoBehaviour {
     /// Shows the "keys found" text for 5 s alongside the fly-to-frame animation.
     /// </summary>
     public IEnumerator AnimateKey(Vector3 pos) {
-        StartCoroutine(key_text_show_co(5f));
+        StopCoroutine("key_text_show_co");
+        StartCoroutine("key_text_show_co", 5f);
 
         Vector2 screenPos = Camera.main.WorldToScreenPoint(pos);
         Vector2 targetPos = NguiCamera.WorldToScreenPoint(KeyFrame.transform.position);
@@ -100,7 +101,7 @@ public class GameplayHudController : MonoBehaviour {
         float start_time = Time.time;
         while (Time.time - start_time < time) {
             KeyCountLabel.text = text;
-            KeysLabel.ProcessText();
+            KeyCountLabel.ProcessText();
             yield return null;
         }
 
@@ -122,8 +123,8 @@ public class GameplayHudController : MonoBehaviour {
             AdditionalFunctionality.SqrDistanceTo(NguiCamera.ScreenToWorldPoint(startPos),
                 NguiCamera.ScreenToWorldPoint(targetPos)) / (animTime * animTime));
         // Stops when within the next step's reach, so the sprite does not jump past the target.
-        while (AdditionalFunctionality.SqrDistanceTo(animationObj.position,
-            NguiCamera.ScreenToWorldPoint(targetPos)) > 2 * speed * Time.smoothDeltaTime) {
+        while (Mathf.Sqrt(AdditionalFunctionality.SqrDistanceTo(animationObj.position,
+            NguiCamera.ScreenToWorldPoint(targetPos))) > 2 * speed * Time.smoothDeltaTime) {
             animationObj.position += dir * speed * Time.smoothDeltaTime;
             yield return null;
         }

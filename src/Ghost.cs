@@ -93,8 +93,8 @@ public class Ghost : MonoBehaviour
 	{
 		while (!AI.bKilling && Player.Hp > 0)
 		{
-			// 4 * 4 compares against squared distance: work only within 4 units of the player.
-			if (AdditionalFunctionality.SqrDistanceTo(PlayerTransform.position, _cachedTransform.position) < 4 * 4)		// If distance too small, method will create raycast
+			// Compares against the squared MaxDistance: work only within the fade range.
+			if (AdditionalFunctionality.SqrDistanceTo(PlayerTransform.position, _cachedTransform.position) < MaxDistance * MaxDistance)		// If distance too small, method will create raycast
 			{
 				RaycastHit hit = new RaycastHit();		// Raycast result
 				Vector3 Dir = PlayerTransform.position - _cachedTransform.position;		// Direction

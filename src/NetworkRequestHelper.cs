@@ -71,7 +71,8 @@ public class NetworkRequestHelper : MonoBehaviour
             Debug.Log(www.error);
             // On error the callback gets the error text in place of the body, so callers cannot
             // tell them apart by type.
-            onComplete(www.error);
+            if (onComplete != null)
+                onComplete(www.error);
         }
         else if (onComplete != null)
         {
@@ -100,7 +101,8 @@ public class NetworkRequestHelper : MonoBehaviour
         }
         if (!string.IsNullOrEmpty(www.error))
         {
-            onComplete(false, www.error);
+            if (onComplete != null)
+                onComplete(false, www.error);
         }
         else if (onComplete != null)
         {

@@ -24,6 +24,7 @@ public class ResetTutorialButton : MonoBehaviour
         if(SaveManager.TutorialCompleted)
         {
             SaveManager.TutorialCompleted = false;
+            SaveManager.Save();
             Button.isEnabled = false;
             Label.text = TranslationManager.Instance.GetTranslation("MainMenu_TutUnComp");
         }

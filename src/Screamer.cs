@@ -135,7 +135,7 @@ public class Screamer : MonoBehaviour {
             foreach (var ps in ChildPS) {
                 // Inactive children are switched on before Play, since a particle system on an
                 // inactive object does not play.
-                if(!ps.gameObject.activeInHierarchy) {
+                if(ps != null && !ps.gameObject.activeInHierarchy) {
                     ps.gameObject.SetActive(true);
                 }
 
@@ -236,7 +236,7 @@ public class Screamer : MonoBehaviour {
                 SoundManager.PlaySFX(SecondAS, CustomAudio);
             }
 
-            if(CustomDelay - CustomAudioDelay >= 0) {
+            if(CustomDelay == CustomAudioDelay && CustomDelay > 0) {
                 ScreamSwitch();
                 yield return new WaitForSeconds(CustomDelay);
             }
@@ -425,7 +425,8 @@ public class Screamer : MonoBehaviour {
             yield return null;
         }
 
-        StartCoroutine(OffSound(SecondAS));
+        if(SecondAS != null)
+            StartCoroutine(OffSound(SecondAS));
 
         HeadRndr.Stop();
         // Leaves 3 s for the sound fade before the object is switched off.

@@ -54,7 +54,7 @@ public class TranslationManager : MonoBehaviour
             return "Err:NotInitialized";
         }
         var allTranslations = _translationXml.DocumentElement.ChildNodes;
-        var translationsMatchingParameter = allTranslations.Cast<XmlNode>().SelectMany(node => node.Attributes.Cast<XmlAttribute>(), (node, attr) => new { node, attr })
+        var translationsMatchingParameter = allTranslations.OfType<XmlElement>().SelectMany(node => node.Attributes.Cast<XmlAttribute>(), (node, attr) => new { node, attr })
                                                                                 .Where(a => a.attr.Value == parameter)
                                                                                 .Select(a => a.node).ToArray();
         if(translationsMatchingParameter.Length == 0)
@@ -63,7 +63,7 @@ public class TranslationManager : MonoBehaviour
                 Debug.LogError("Parameter " + parameter + " not found");
             return "Err:NoTranslationFound";
         }
-        var translationsMathingLanguage = translationsMatchingParameter[0].ChildNodes.Cast<XmlNode>().SelectMany(node => node.Attributes.Cast<XmlAttribute>(), (node, attr) => new { node, attr })
+        var translationsMathingLanguage = translationsMatchingParameter[0].ChildNodes.OfType<XmlElement>().SelectMany(node => node.Attributes.Cast<XmlAttribute>(), (node, attr) => new { node, attr })
                                                                                 .Where(a => a.attr.Value == _language.ToString())
                                                                                 .Select(a => a.node).ToArray();
         // Falls back to the child marked "English" when the current language has none.
@@ -71,7 +71,7 @@ public class TranslationManager : MonoBehaviour
         {
             if (ShowErrors)
                 Debug.LogError("Translation for " + parameter + " not found. Using english");
-            translationsMathingLanguage = translationsMatchingParameter[0].ChildNodes.Cast<XmlNode>().SelectMany(node => node.Attributes.Cast<XmlAttribute>(), (node, attr) => new { node, attr })
+            translationsMathingLanguage = translationsMatchingParameter[0].ChildNodes.OfType<XmlElement>().SelectMany(node => node.Attributes.Cast<XmlAttribute>(), (node, attr) => new { node, attr })
                                                                                 .Where(a => a.attr.Value == "English")
                                                                                 .Select(a => a.node).ToArray();
         }

@@ -11,6 +11,7 @@ public class WinScreenController : MonoBehaviour
     public static WinScreenController Instance;
 
     private AudioSource AS;
+    private System.Action<bool> _onItemSaved;
 
     public void Awake()
     {
@@ -18,7 +19,7 @@ public class WinScreenController : MonoBehaviour
 
         Instance = this;
         NGUITools.SetActive(gameObject, false);
-        SaveManager.OnCollectionItemSaved += item =>
+        SaveManager.OnCollectionItemSaved += _onItemSaved = item =>
         {
             if (!item)
             {
@@ -32,6 +33,11 @@ public class WinScreenController : MonoBehaviour
                 ItemDescriptionLabel.text = TranslationManager.Instance.GetTranslation("WinScreen_AllItemsCollected");
             }
         };
+    }
+
+    private void OnDestroy()
+    {
+        SaveManager.OnCollectionItemSaved -= _onItemSaved;
     }
 
     public void SetItem(CollectItemScript item)

@@ -288,8 +288,8 @@ public class LevelTests : GameTest
         var player = Find<PlayerScript>();
         var move = Find<PlayerMovementController>();
         move.ViewAngle = 40;
-        player.LeftStep = new[] { new AudioClip("Left", 0.1f) };
-        player.RightStep = new[] { new AudioClip("Right", 0.1f) };
+        player.LeftStep = new[] { new AudioClip("Left", 0.1f), new AudioClip("Left2", 0.1f) };
+        player.RightStep = new[] { new AudioClip("Right", 0.1f), new AudioClip("Right2", 0.1f) };
         Engine.Run(0.1f);
         move.Sensitivity = 1;
         Tap(Find<KeyScript>());
@@ -319,8 +319,10 @@ public class LevelTests : GameTest
         Assert.InRange(player.transform.position.x - x, 3.5f, 3.8f);
         Assert.InRange(bob, 0.005f, 0.02f);
         Assert.True(steps.Count >= 4);
-        Assert.Equal("Right", steps[0]);
-        for (var i = 1; i < steps.Count; i++) Assert.NotEqual(steps[i - 1], steps[i]);
+        Assert.StartsWith("Right", steps[0]);
+        for (var i = 1; i < steps.Count; i++) Assert.NotEqual(steps[i - 1][0], steps[i][0]);
+        // Either array's last clip is chosen too.
+        Assert.Contains(steps, s => s.EndsWith("2"));
 
         Input.SetTouches(Finger(2, 900, 360, TouchPhase.Began));
         Engine.Frame();

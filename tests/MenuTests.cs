@@ -262,7 +262,7 @@ public class MenuTests : GameTest
         Engine.Frame();
         Assert.Equal("Do you really want to quit?", label.text);
         Assert.Equal("Err:NoTranslationFound", TranslationManager.Instance.GetTranslation("No_Such_Key"));
-        TranslationManager.Instance.XmlFile = new TextAsset("<T><Text key=\"Ru\"><Tr lang=\"Russian\">Да</Tr></Text></T>");
+        TranslationManager.Instance.XmlFile = new TextAsset("<T><!-- c --><Text key=\"Ru\"><!-- c --><Tr lang=\"Russian\">Да</Tr></Text></T>");
         TranslationManager.Instance.Initialize();
         Assert.Equal("Err:NoTranslationFound", TranslationManager.Instance.GetTranslation("Ru"));
     }

@@ -221,28 +221,31 @@ public class PlayTests : GameTest
         Move(anim, 0.7f);
         Engine.Run(0.1f);
         var push = faller.GetComponent<Rigidbody>().addedForce;
-        Assert.True(push.normalized == Vector3.down);
+        Assert.True(push == faller.Velocity);
         Assert.Equal(1, faller.Times);
         Assert.True(anim.GetComponent<Animation>().isPlaying);
 
         Move(faller, 20);
+        faller.CustomDelay = 0.5f;
         Move(faller, 0.7f);
-        Engine.Run(0.1f);
+        Engine.Run(1);
         Assert.Equal(0, faller.Times);
         push = faller.GetComponent<Rigidbody>().addedForce;
+        Assert.True(push == faller.Velocity * 2);
         Move(faller, 20);
         Move(faller, 0.7f);
         Engine.Run(0.1f);
         Assert.True(faller.GetComponent<Rigidbody>().addedForce == push);
 
-        var ghost = Trap(Screamer.EScreamerType.Ghost, s =>
+        System.Action<Screamer> withHead = s =>
         {
             var head = Scenes.Go("Head", s.gameObject, 0, 0, 1);
             s.HeadRndr = head.AddComponent<ParticleSystem>();
             head.AddComponent<AudioSource>();
             head.AddComponent<Ghost>();
             s.BodyRndr = Scenes.Add<ParticleSystem>("Body", s.gameObject);
-        });
+        };
+        var ghost = Trap(Screamer.EScreamerType.Ghost, withHead);
         Assert.False(ghost.HeadRndr.gameObject.activeSelf);
         Move(ghost, 0.7f);
         var sound = ghost.GetComponent<AudioSource>();
@@ -253,6 +256,8 @@ public class PlayTests : GameTest
         Assert.InRange(ghost.HeadRndr.startColor.a, 0.1f, 0.7f);
         Engine.Run(5);
         Assert.False(ghost.gameObject.activeSelf);
+        // About three ghost traps in ten switch themselves off at the start.
+        Assert.InRange(Enumerable.Range(0, 10).Count(i => !Trap(Screamer.EScreamerType.Ghost, withHead).gameObject.activeSelf), 1, 9);
     }
 
     [Fact]
@@ -282,7 +287,7 @@ public class PlayTests : GameTest
         Ghost ghost = null;
         Engine.Build(() =>
         {
-            var go = Scenes.Go("Ghost", null, 0, 1.6f, 3);
+            var go = Scenes.Go("Ghost", null, 0, 1.6f, 4.5f);
             go.AddComponent<MeshRenderer>();
             go.AddComponent<AudioSource>();
             go.AddComponent<ParticleSystem>();
@@ -293,6 +298,9 @@ public class PlayTests : GameTest
         });
         Engine.Run(0.2f);
         var ps = ghost.GetComponent<ParticleSystem>();
+        Assert.Equal(19.25f / 24, ps.startColor.a, 2);
+        Move(ghost, 3);
+        Engine.Run(0.2f);
         Assert.Equal(1 / 3f, ps.startColor.a, 2);
         Move(ghost, 1);
         Engine.Run(4);
@@ -400,6 +408,7 @@ public class PlayTests : GameTest
         Engine.Run(1);
         Assert.Equal(Tr("WinScreen_NoItemFound"), Text("ItemText"));
         Assert.Empty(SaveManager.CollectedItems);
+        var oldLabel = WinScreenController.Instance.ItemDescriptionLabel;
 
         SaveManager.CollectedItems["doll"] = SaveManager.CollectedItems["diary"] = false;
         Level();
@@ -408,6 +417,7 @@ public class PlayTests : GameTest
         Engine.Run(1.5f);
         Assert.Equal(3, SaveManager.CollectedItems.Count);
         Assert.Equal(Tr("WinScreen_AllItemsCollected"), Text("ItemText"));
+        Assert.Equal(Tr("WinScreen_NoItemFound"), oldLabel.text);
     }
 
     static WinComicsControl Panel(string name, GameObject parent)

@@ -25,6 +25,8 @@ namespace Slender.LevelGenerator
         /// </summary>
         public EDoorDeletedThen DoorClosedThen;
 
+        private Action _onGraphGenerated;
+
         public void Bind(GraphNode node1, GraphNode node2)
         {
             this.Node1 = node1;
@@ -58,9 +60,9 @@ namespace Slender.LevelGenerator
 
         private void OnEnable()
         {
-            // The handler is added on every enable and never removed, so re-enabling adds another
-            // handler that also bumps DoorCount.
-            this.GNManager.onRandomGraphGenerated += () =>
+            // The previous enable's handler is removed first, so each door counts once.
+            this.GNManager.onRandomGraphGenerated -= this._onGraphGenerated;
+            this.GNManager.onRandomGraphGenerated += this._onGraphGenerated = () =>
             {
                 this.GNManager.DoorCount++;
 
