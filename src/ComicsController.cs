@@ -120,11 +120,11 @@ public class ComicsController : MonoBehaviour {
         _comicsSkipped = true;
     }
 
-	public IEnumerator OffSound(AudioSource AS, float VolumeConsumeInterval) {
+	public IEnumerator OffSound(AudioSource AS, float VolumeStep) {
         // Lowers the volume by the step every frame; at 0.04 a full-volume source goes quiet in
         // about 25 frames.
         while (AS.volume >= 0.0f) {
-            AS.volume -= VolumeConsumeInterval;
+            AS.volume -= VolumeStep;
 
 			if (AS.volume <= 0.002f) {
 				AS.volume = 0.0f;

@@ -64,7 +64,7 @@ public class GameplayHudController : MonoBehaviour {
     public IEnumerator AnimateLocket(Vector3 pos) {
         Vector2 screenPos = Camera.main.WorldToScreenPoint(pos);
         Vector2 targetPos = NguiCamera.WorldToScreenPoint(CollectionItemFrame.transform.position);
-        IEnumerator anim = Animator(screenPos, targetPos, CollectionItemPickupAnimationTrf,
+        IEnumerator anim = FlyToFrame(screenPos, targetPos, CollectionItemPickupAnimationTrf,
             CollectionItemAnimationTime, CollectionItemIcon);
         while (anim.MoveNext())
             yield return anim.Current;
@@ -83,7 +83,7 @@ public class GameplayHudController : MonoBehaviour {
 
         Vector2 screenPos = Camera.main.WorldToScreenPoint(pos);
         Vector2 targetPos = NguiCamera.WorldToScreenPoint(KeyFrame.transform.position);
-        IEnumerator anim = Animator(screenPos, targetPos, KeyPickupAnimationTrf, KeyAnimationTime, KeyIcon);
+        IEnumerator anim = FlyToFrame(screenPos, targetPos, KeyPickupAnimationTrf, KeyAnimationTime, KeyIcon);
         while (anim.MoveNext())
             yield return anim.Current;
     }
@@ -112,7 +112,7 @@ public class GameplayHudController : MonoBehaviour {
     /// Moves animationObj in a straight line at constant speed so the trip takes about animTime,
     /// then shows the final icon and pulses its width once.
     /// </summary>
-    private IEnumerator Animator(Vector3 startPos, Vector3 targetPos, Transform animationObj, float animTime,
+    private IEnumerator FlyToFrame(Vector3 startPos, Vector3 targetPos, Transform animationObj, float animTime,
         GameObject finalTweenObject) {
         animationObj.position = NguiCamera.ScreenToWorldPoint(startPos);
         animationObj.gameObject.SetActive(true);

@@ -67,9 +67,9 @@ public abstract class PickableItem : MonoBehaviour
         if (MS.Paused) return;
         RaycastHit cast;
         cast = new RaycastHit();
-        var directon = cachedTransform.position - Player.CachedTransform.position;
+        var direction = cachedTransform.position - Player.CachedTransform.position;
         // The raycast result is not used by anything below.
-        Physics.Raycast(Player.CachedTransform.position,directon, out cast, 5f, IManager.TakeLayerMask);
+        Physics.Raycast(Player.CachedTransform.position,direction, out cast, 5f, IManager.TakeLayerMask);
         if (Vector3.Distance(transform.position, Player.transform.position) < Player.UseRange)
         {
             if (AS != null && AC != null)

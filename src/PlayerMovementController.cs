@@ -124,11 +124,11 @@ public class PlayerMovementController : MonoBehaviour
         }
 
         MovePlayer();
-        // Called Vertet, this applies look rotation from the right finger after moving.
-        Vertet();
+        // Applies look rotation from the right finger after moving.
+        Rotate();
     }
 
-    private void Vertet()
+    private void Rotate()
     {
         if (_rightId.HasValue)
         {

@@ -117,7 +117,7 @@ public class Purchaser : MonoBehaviour, IStoreListener
         {
             Debug.Log(string.Format("ProcessPurchase: PASS. Product: '{0}'", args.purchasedProduct.definition.id));
 
-            OnPurchaseComsumable(save_item);
+            OnPurchaseConsumable(save_item);
         }
         // Or ... an unknown product has been purchased by this user.
         else 
@@ -141,7 +141,7 @@ public class Purchaser : MonoBehaviour, IStoreListener
         }
     }
 
-    public void OnPurchaseComsumable(string id)
+    public void OnPurchaseConsumable(string id)
     {
         if (OnPurchase != null)
         {

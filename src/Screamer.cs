@@ -401,7 +401,7 @@ public class Screamer : MonoBehaviour {
         endTime = Time.timeSinceLevelLoad + SpriteOffTime;
         float startAlpha = HeadRndr.startColor.a;
 
-        bool Iterator = true;
+        bool NewNudge = true;
         Vector3 randPos = Vector3.zero;
 
         CharacterController Controller = Player.GetComponent<CharacterController>();
@@ -414,13 +414,13 @@ public class Screamer : MonoBehaviour {
             float t = (Time.timeSinceLevelLoad - startTime) / (endTime - startTime);
             // Every other frame the previous nudge is reversed, so over two frames the shake of
             // the player's controller adds up to zero.
-            randPos = !Iterator ? (Vector3.zero - randPos) : new Vector3(Random.Range(-0.02f, 0), Random.Range(-0.02f, 0.02f), 0f);
+            randPos = !NewNudge ? (Vector3.zero - randPos) : new Vector3(Random.Range(-0.02f, 0), Random.Range(-0.02f, 0.02f), 0f);
 
             TargetTransform.position = Vector3.Lerp(StartPos, CameraTransform.position, t);
             Color newcolor = new Color(1f, 1f, 1f, Mathf.Lerp(startAlpha, 0f, t));
             HeadRndr.startColor = newcolor;
             BodyRndr.startColor = newcolor;
-            Iterator = !Iterator;
+            NewNudge = !NewNudge;
             Controller.Move(randPos);
             yield return null;
         }

@@ -16,7 +16,7 @@ public class TranslationManager : MonoBehaviour
 	public static TranslationManager Instance { get; private set; }
 
     static SystemLanguage _language;
-    static bool _initialzied;
+    static bool _initialized;
     static XmlDocument _translationXml;
     public TextAsset XmlFile;
 
@@ -24,7 +24,7 @@ public class TranslationManager : MonoBehaviour
     {
         get
         {
-            return _initialzied;
+            return _initialized;
         }
     }
 
@@ -47,7 +47,7 @@ public class TranslationManager : MonoBehaviour
     /// </summary>
     public string GetTranslation(string parameter)
     {
-        if (!_initialzied)
+        if (!_initialized)
         {
             if(ShowErrors)
                 Debug.LogError("Transator is not initialized");
@@ -63,21 +63,21 @@ public class TranslationManager : MonoBehaviour
                 Debug.LogError("Parameter " + parameter + " not found");
             return "Err:NoTranslationFound";
         }
-        var translationsMathingLanguage = translationsMatchingParameter[0].ChildNodes.OfType<XmlElement>().SelectMany(node => node.Attributes.Cast<XmlAttribute>(), (node, attr) => new { node, attr })
+        var translationsMatchingLanguage = translationsMatchingParameter[0].ChildNodes.OfType<XmlElement>().SelectMany(node => node.Attributes.Cast<XmlAttribute>(), (node, attr) => new { node, attr })
                                                                                 .Where(a => a.attr.Value == _language.ToString())
                                                                                 .Select(a => a.node).ToArray();
         // Falls back to the child marked "English" when the current language has none.
-        if (translationsMathingLanguage.Length == 0)
+        if (translationsMatchingLanguage.Length == 0)
         {
             if (ShowErrors)
                 Debug.LogError("Translation for " + parameter + " not found. Using english");
-            translationsMathingLanguage = translationsMatchingParameter[0].ChildNodes.OfType<XmlElement>().SelectMany(node => node.Attributes.Cast<XmlAttribute>(), (node, attr) => new { node, attr })
+            translationsMatchingLanguage = translationsMatchingParameter[0].ChildNodes.OfType<XmlElement>().SelectMany(node => node.Attributes.Cast<XmlAttribute>(), (node, attr) => new { node, attr })
                                                                                 .Where(a => a.attr.Value == "English")
                                                                                 .Select(a => a.node).ToArray();
         }
         // Returns error strings instead of throwing, so missing keys show up as label text.
-        if(translationsMathingLanguage.Length != 0)
-            return translationsMathingLanguage[0].InnerText;
+        if(translationsMatchingLanguage.Length != 0)
+            return translationsMatchingLanguage[0].InnerText;
         if (ShowErrors)
             Debug.LogError("No translation found for " + parameter);
         return "Err:NoTranslationFound"; 
@@ -94,7 +94,7 @@ public class TranslationManager : MonoBehaviour
         // No resolver, so external entities or DTDs in the file are not fetched.
         _translationXml.XmlResolver = null;
         _translationXml.LoadXml(XmlFile.text);
-        _initialzied = true;
+        _initialized = true;
         Debug.Log("Translation initialized. Debug: " + DebugTranslation + ". Language: " + _language);
     }
 }

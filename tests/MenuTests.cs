@@ -247,7 +247,7 @@ public class MenuTests : GameTest
     [Fact]
     public void TranslationFallsBackToEnglishAndReportsErrors()
     {
-        typeof(TranslationManager).GetField("_initialzied", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
+        typeof(TranslationManager).GetField("_initialized", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
         Application.systemLanguage = SystemLanguage.Unknown;
         UILabel label = null;
         Engine.Build(() =>

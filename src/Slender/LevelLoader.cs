@@ -15,14 +15,14 @@ namespace Slender
         public UILabel Label;
         private AsyncOperation asyncLoader;
 
-        private String[] Text = {"Hint_TakeKeys", "Hint_TakeAids", "Hint_SearchBox", "Hint_SeeNoiseRun",
+        private String[] Hints = {"Hint_TakeKeys", "Hint_TakeAids", "Hint_SearchBox", "Hint_SeeNoiseRun",
             "Hint_CantStop", "Hint_BoastCollection", "Hint_DiscoverMystery", "Hint_CanSave", "Hint_Only20", "Hint_8bit",
             "Hint_AidOnce", "Hint_WantContinue","Hint_TryPrev"};
 
         private void Start() {
             // Collects garbage from the previous scene before the next load.
             System.GC.Collect();
-            Label.text = TranslationManager.Instance.GetTranslation(Text[UnityEngine.Random.Range(0, Text.Length)]);
+            Label.text = TranslationManager.Instance.GetTranslation(Hints[UnityEngine.Random.Range(0, Hints.Length)]);
             if (Level != null)
                 StartCoroutine(LoadLevel(Level));
         }
