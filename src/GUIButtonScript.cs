@@ -11,7 +11,7 @@ public class GUIButtonScript : MonoBehaviour {
 
     protected void Start() {
         // Works in both the menu and level scenes, whichever of the two main scripts is present.
-        Main = FindObjectOfType<MainScript>() ?? (MainScript) FindObjectOfType<LvlMainScript>();
+        Main = FindObjectOfType<MainScript>() ?? FindObjectOfType<LvlMainScript>();
     }
 
     public void SetScreen() {

@@ -63,7 +63,7 @@ public class Ghost : MonoBehaviour
 	{
 		Vector3 Pos = _cachedTransform.position;		// Vector of postion of ghost
 		Plane[] frustum = GeometryUtility.CalculateFrustumPlanes (MainCamera);	// Frustum planes of the camera, detect if object in camera or not
-		for (int i = 0; i < 6; i++)		// Check ghost position against every frustum plane
+		for (int i = 0; i < frustum.Length; i++)		// Check ghost position against every frustum plane
 		{
 			// GetSide is false on the plane's back side, meaning the point is outside this frustum
 			// face.

@@ -46,9 +46,8 @@ public class LoseScreenController : MonoBehaviour {
         }
 
         if (item != null) {
-            CollectItemScript tmpitem = item;
             CollectionItem collitem =
-                CollectionManagerBase.Items.FirstOrDefault(collectionItem => collectionItem.ItemId == tmpitem.ItemId);
+                CollectionManagerBase.Items.FirstOrDefault(collectionItem => collectionItem.ItemId == item.ItemId);
             if (collitem != null) {
                 // The locket animation fades the white shield in, swaps to the item icon, then
                 // fades the shield out and hides it.

@@ -137,7 +137,7 @@ public class PlayerMovementController : MonoBehaviour
             if (!firstTouch.HasValue)
                 return;
 
-            var td = (Vector3)(firstTouch.Value.position - _rightTouchPrevPosition);
+            var td = firstTouch.Value.position - _rightTouchPrevPosition;
 
             // Drag in pixels is scaled by dpi times 0.0025; at 216 dpi and full sensitivity, 10
             // pixels turns 5.4 degrees.
@@ -199,11 +199,9 @@ public class PlayerMovementController : MonoBehaviour
 
             if (firstTouch.HasValue)
             {
-                var tmpTouch = firstTouch.Value;
-
                 // Offset from where the touch began, clamped to _radius and scaled so full
                 // deflection gives length 1.
-                var d = Vector2.ClampMagnitude(tmpTouch.position - _leftTouchStartPos, _radius) / _radius;
+                var d = Vector2.ClampMagnitude(firstTouch.Value.position - _leftTouchStartPos, _radius) / _radius;
                 direction = _myTransform.TransformDirection(new Vector3(d.x, 0, d.y));
             }
 

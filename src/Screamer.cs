@@ -166,7 +166,7 @@ public class Screamer : MonoBehaviour {
                 RaycastHit hit;
                 // The ray goes from the point toward the player. Only a first hit tagged "Player"
                 // counts, so geometry in pLayerMask between them hides the spot.
-                Physics.Raycast(ray, out hit, _camera.farClipPlane, (int) pLayerMask);
+                Physics.Raycast(ray, out hit, _camera.farClipPlane, pLayerMask);
                 if(hit.collider == null)
                     continue;
 
@@ -199,7 +199,7 @@ public class Screamer : MonoBehaviour {
             Vector3 hitDirection = (target - position).normalized;
             Ray ray = new Ray(position, hitDirection);
             RaycastHit hit;
-            Physics.Raycast(ray, out hit, _camera.farClipPlane, (int) pLayerMask);
+            Physics.Raycast(ray, out hit, _camera.farClipPlane, pLayerMask);
             if(hit.collider == null)
                 return false;
 
